@@ -1,0 +1,22 @@
+using System;
+using System.Windows.Forms;
+using PackStation;
+
+namespace App.SharedInstances
+{
+    internal static class Program
+    {
+        /// <summary>
+        /// Windows Forms requires a single-threaded apartment on the UI thread.
+        /// </summary>
+        [STAThread]
+        private static void Main()
+        {
+            AppStartup.Initialize();
+            ComponentInitializer.Invoke();
+            // The embedded integer is passed as a flag: any nonzero value is true.
+            SingletonHolder0892.Invoke(EmbeddedData.ReadInt32(4664) != 0);
+            SharedInstanceHolder36.Invoke(SingletonHolder023.Invoke());
+        }
+    }
+}
