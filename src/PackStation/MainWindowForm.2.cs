@@ -1,17 +1,22 @@
 using System;
 using System.Windows.Forms;
 
+using App.SharedInstances;
 using Impinj.OctaneSdk;
 
 namespace PackStation
 {
     public partial class MainWindowForm : Form
     {
+        // The word sizes that the tag-op twin of this handler stores for each kind of tag.
+        private static readonly int PRODUCT_TAG = EmbeddedData.ReadInt32(1476);
+        private static readonly int SHIPPING_TAG = EmbeddedData.ReadInt32(1480);
+
         private void OnTagsReported(ImpinjReader sender, TagReport report)
         {
             // Reports that arrive while another tag operation runs are dropped, not queued, so
             // those reads never reach the list.
-            if (currentOperation == TAG_OPERATION.NONE)
+            if (currentOperation == TAG_OPERATION.Undefined)
             {
                 currentEpc = "";
                 currentTid = "";
@@ -28,16 +33,16 @@ namespace PackStation
 
                     Console.WriteLine("{0} {1}", tag.Tid.ToHexWords(), tag.Epc.ToHexWords());
 
-                    if (currentEpc.Equals(""))
+                    if (!currentEpc.Equals(""))
                     {
-                        if (currentTid.Equals(""))
+                        if (!currentTid.Equals(""))
                         {
                             // Once the list is complete, further reads are not added, but the
                             // pending flag is still refreshed.
-                            if (!TagIsMissionComplete(firstReadTags))
+                            if (!firstReadTags.Full())
                             {
                                 // Add tag/antenna to the mission list
-                                MissionTagList.AddTagAntennaTuple(firstReadTags, currentEpc, currentTid, currentUserData, tag.AntennaPortNumber);
+                                firstReadTags.Add(currentTid, currentEpc, currentUserData, tag.AntennaPortNumber);
 
                                 // Classification uses the ToHexString form of the EPC, not the
                                 // ToHexWords form stored in currentEpc.
@@ -45,13 +50,13 @@ namespace PackStation
                                 {
                                     // Product is checked first, so a code that matches both tests
                                     // is marked as a product tag.
-                                    MissionTagList.SetTagType(firstReadTags, PRODUCT_TAG);
+                                    firstReadTags.TagUserMemoryWordSize = PRODUCT_TAG;
                                     Console.WriteLine("{0} {1} {2}", currentTid, currentEpc, currentUserData);
                                 }
 
                                 else if (MissionTagList.IsShippingTag(tag.Epc.ToHexString()))
                                 {
-                                    MissionTagList.SetTagType(firstReadTags, SHIPPING_TAG);
+                                    firstReadTags.TagUserMemoryWordSize = SHIPPING_TAG;
                                     Console.WriteLine("{0} {1} {2}", currentTid, currentEpc, currentUserData);
                                 }
 
@@ -62,7 +67,7 @@ namespace PackStation
                                 currentUserData = "";
                             }
 
-                            hasPendingRead = MissionTagList.HasPendingReads(firstReadTags);
+                            hasPendingRead = firstReadTags.AllTagsMatch();
                         }
                     }
                 }

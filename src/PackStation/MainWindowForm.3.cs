@@ -15,7 +15,7 @@ namespace PackStation
         /// </summary>
         private void HandleTagOpComplete(ImpinjReader reader, TagOpReport report)
         {
-            if (this.currentOperation == TAG_OPERATION.ReadSQNAndKUIDAndInc_Verify)
+            if (this.currentOperation == TAG_OPERATION.Read)
             {
                 // The current values are reset before the loop so that nothing carries over from a
                 // previous report.
@@ -46,29 +46,29 @@ namespace PackStation
                                 // User data is kept only for a successful read whose EPC matches
                                 // one pattern and whose OpId is the one paired with that pattern.
                                 // A match on only one of the two leaves currentUserData unchanged.
-                                if (SingletonHolder1212.Matches(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult.Tag))) && tagReadOpResult.OpId == EmbeddedData.ReadInt32(1468))
+                                if (MissionTagList.IsProductTag(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult.Tag))) && tagReadOpResult.OpId == EmbeddedData.ReadInt32(1468))
                                 {
                                     this.currentUserData = this.ExtractHexPairs(TextConverter.ToText(tagReadOpResult.Data));
                                 }
-                                else if (SingletonHolder090.Matches(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult.Tag))) && tagReadOpResult.OpId == EmbeddedData.ReadInt32(1472))
+                                else if (MissionTagList.IsShippingTag(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult.Tag))) && tagReadOpResult.OpId == EmbeddedData.ReadInt32(1472))
                                 {
                                     this.currentUserData = this.ExtractHexPairs(TextConverter.ToText(tagReadOpResult.Data));
                                 }
                             }
                             if (SingletonHolder150.Equals(this.currentEpc, ResourceStrings.GetString2(2587)) && SingletonHolder150.Equals(this.currentTid, ResourceStrings.GetString2(2587)))
                             {
-                                if (!SingletonHolder0832.Check(this.firstReadTags))
+                                if (!this.firstReadTags.Full())
                                 {
                                     // The antenna port is taken from the tag in this result.
-                                    TagListAdder.AddTagRecord(this.firstReadTags, this.currentEpc, this.currentTid, this.currentUserData, SingletonHolder0822.GetAntennaPort(tagReadOpResult.Tag));
-                                    if (SingletonHolder1212.Matches(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult.Tag))))
+                                    this.firstReadTags.Add(this.currentTid, this.currentEpc, this.currentUserData, SingletonHolder0822.GetAntennaPort(tagReadOpResult.Tag));
+                                    if (MissionTagList.IsProductTag(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult.Tag))))
                                     {
-                                        SingletonHolder116.SetState(this.firstReadTags, EmbeddedData.ReadInt32(1476));
+                                        this.firstReadTags.TagUserMemoryWordSize = EmbeddedData.ReadInt32(1476);
                                         SingletonHolder022.WriteLine(ResourceStrings.GetString2(2635), this.currentTid, this.currentEpc, this.currentUserData);
                                     }
-                                    else if (SingletonHolder090.Matches(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult.Tag))))
+                                    else if (MissionTagList.IsShippingTag(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult.Tag))))
                                     {
-                                        SingletonHolder116.SetState(this.firstReadTags, EmbeddedData.ReadInt32(1480));
+                                        this.firstReadTags.TagUserMemoryWordSize = EmbeddedData.ReadInt32(1480);
                                         SingletonHolder022.WriteLine(ResourceStrings.GetString2(2728), this.currentTid, this.currentEpc, this.currentUserData);
                                     }
                                     // These are cleared after recording so that a later result in
@@ -79,7 +79,7 @@ namespace PackStation
                                 }
                                 // This is recomputed after every result that passes the check
                                 // above, even when no record was added.
-                                this.hasPendingRead = SharedInstanceHolder05.HasPending(this.firstReadTags);
+                                this.hasPendingRead = this.firstReadTags.AllTagsMatch();
                             }
                         }
                     }
@@ -245,11 +245,11 @@ namespace PackStation
                             this.currentTid = this.ExtractHexPairs(TextConverter.ToText(SingletonHolder118.GetTid(tagReadOpResult2.Tag)));
                             if (tagReadOpResult2.Result == ReadResultStatus.Success)
                             {
-                                if (SingletonHolder1212.Matches(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult2.Tag))) && tagReadOpResult2.OpId == EmbeddedData.ReadInt32(1552))
+                                if (MissionTagList.IsProductTag(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult2.Tag))) && tagReadOpResult2.OpId == EmbeddedData.ReadInt32(1552))
                                 {
                                     this.currentUserData = this.ExtractHexPairs(TextConverter.ToText(tagReadOpResult2.Data));
                                 }
-                                else if (SingletonHolder090.Matches(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult2.Tag))) && tagReadOpResult2.OpId == EmbeddedData.ReadInt32(1556))
+                                else if (MissionTagList.IsShippingTag(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult2.Tag))) && tagReadOpResult2.OpId == EmbeddedData.ReadInt32(1556))
                                 {
                                     this.currentUserData = this.ExtractHexPairs(TextConverter.ToText(tagReadOpResult2.Data));
                                 }
@@ -263,21 +263,21 @@ namespace PackStation
                                 {
                                     if (SingletonHolder150.Equals(this.currentUserData, ResourceStrings.GetString2(2587)))
                                     {
-                                        if (!SingletonHolder0832.Check(this.secondReadTags))
+                                        if (!this.secondReadTags.Full())
                                         {
                                             // Unlike the first read branch, the antenna value here
                                             // is a stored constant rather than the tag's own port.
-                                            TagListAdder.AddTagRecord(this.secondReadTags, this.currentEpc, this.currentTid, this.currentUserData, EmbeddedData.ReadInt32(1560));
-                                            if (SingletonHolder1212.Matches(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult2.Tag))))
+                                            this.secondReadTags.Add(this.currentTid, this.currentEpc, this.currentUserData, EmbeddedData.ReadInt32(1560));
+                                            if (MissionTagList.IsProductTag(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult2.Tag))))
                                             {
                                                 // The state is set on firstReadTags even though the
                                                 // record was added to secondReadTags.
-                                                SingletonHolder116.SetState(this.firstReadTags, EmbeddedData.ReadInt32(1564));
+                                                this.firstReadTags.TagUserMemoryWordSize = EmbeddedData.ReadInt32(1564);
                                                 SingletonHolder022.WriteLine(ResourceStrings.GetString2(3127), this.currentTid, this.currentEpc, this.currentUserData);
                                             }
-                                            else if (SingletonHolder090.Matches(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult2.Tag))))
+                                            else if (MissionTagList.IsShippingTag(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult2.Tag))))
                                             {
-                                                SingletonHolder116.SetState(this.firstReadTags, EmbeddedData.ReadInt32(1568));
+                                                this.firstReadTags.TagUserMemoryWordSize = EmbeddedData.ReadInt32(1568);
                                                 SingletonHolder022.WriteLine(ResourceStrings.GetString2(3224), this.currentTid, this.currentEpc, this.currentUserData);
                                             }
                                             // isReadEnabled changes only after a record has been

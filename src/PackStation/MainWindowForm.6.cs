@@ -64,8 +64,8 @@ namespace PackStation
                         layoutDocument.Load(layoutPath);
                         XmlNodeList fieldNodes = layoutDocument.DocumentElement.SelectNodes(ResourceStrings.GetString2(3662));
                         // A fresh layout is built on each load. Fields that no node names keep
-                        // LabelLayout's defaults.
-                        currentLabel = new LabelLayout();
+                        // LabelItems' defaults.
+                        currentLabel = new LabelItems();
                         foreach (XmlNode fieldNode in fieldNodes)
                         {
                             XmlAttributeCollection attributes = fieldNode.Attributes;
@@ -76,65 +76,64 @@ namespace PackStation
                             XmlAttribute xAttribute = attributes[ResourceStrings.GetString2(3809)];
                             XmlAttribute yAttribute = attributes[ResourceStrings.GetString2(3820)];
 
-                            LabelField field = null;
+                            ElementAttributes field = null;
                             bool hasDataRange = true;
                             // A node without the name attribute throws here and ends the load
                             // through the catch below. Names matching none of the fields are
                             // ignored. A repeated name overwrites the earlier node's values.
                             if (ResourceStrings.GetString2(3831) == nameAttribute.Value)
                             {
-                                field = currentLabel.Product;
+                                field = currentLabel.BoxNumber;
                             }
                             else if (ResourceStrings.GetString2(3850) == nameAttribute.Value)
                             {
-                                field = currentLabel.Gtin;
+                                field = currentLabel.WarehouseNumber;
                             }
                             else if (ResourceStrings.GetString2(3881) == nameAttribute.Value)
                             {
-                                field = currentLabel.Lot;
+                                field = currentLabel.HandlingUnit;
                             }
                             else if (ResourceStrings.GetString2(3906) == nameAttribute.Value)
                             {
-                                field = currentLabel.Expiry;
+                                field = currentLabel.EquipmentNumber;
                             }
                             else if (ResourceStrings.GetString2(3937) == nameAttribute.Value)
                             {
-                                field = currentLabel.Quantity;
+                                field = currentLabel.Finish;
                             }
                             else if (ResourceStrings.GetString2(3950) == nameAttribute.Value)
                             {
-                                field = currentLabel.Weight;
+                                field = currentLabel.MaterialNumber;
                             }
                             else if (ResourceStrings.GetString2(3979) == nameAttribute.Value)
                             {
-                                field = currentLabel.Title;
+                                field = currentLabel.FinishDate;
                                 hasDataRange = false;
                             }
                             else if (ResourceStrings.GetString2(4000) == nameAttribute.Value)
                             {
-                                field = currentLabel.Serial;
+                                field = currentLabel.SalesOrderLine;
                             }
                             else if (ResourceStrings.GetString2(4021) == nameAttribute.Value)
                             {
-                                field = currentLabel.Footer;
+                                field = currentLabel.ProductionOrder;
                                 hasDataRange = false;
                             }
 
                             if (field != null)
                             {
-                                field.Name = captionAttribute.Value;
-                                // Title and Footer only carry text, so their offset and length
+                                field.memoryLocation = captionAttribute.Value;
+                                // FinishDate and ProductionOrder only carry text, so their offset and length
                                 // attributes are neither read nor required.
                                 if (hasDataRange)
                                 {
-                                    field.Offset = Convert.ToInt32(offsetAttribute.Value);
-                                    field.Length = Convert.ToInt32(lengthAttribute.Value);
+                                    field.memoryPosition = Convert.ToInt32(offsetAttribute.Value);
+                                    field.memoryLength = Convert.ToInt32(lengthAttribute.Value);
                                 }
-                                // Convert.ToSingle uses the current culture, so the decimal
-                                // separator in X and Y must match the station's regional settings.
-                                field.X = Convert.ToSingle(xAttribute.Value);
-                                field.Y = Convert.ToSingle(yAttribute.Value);
-                                field.Format = fieldNode.InnerText;
+                                // The embed and print flags are read as "True" or "False".
+                                field.embed = Convert.ToBoolean(xAttribute.Value);
+                                field.print = Convert.ToBoolean(yAttribute.Value);
+                                field.value = fieldNode.InnerText;
                             }
                         }
                     }
@@ -309,9 +308,9 @@ namespace PackStation
                         userLabel.BackColor = Color.Yellow;
                         // The user-file timeout setting is scaled by a stored factor before it
                         // starts the timer.
-                        readTimer.Start((ulong)(EmbeddedData.ReadInt32(1944) * settings.UserFileTimeout));
+                        readTimer.TimeOutMS = (ulong)(EmbeddedData.ReadInt32(1944) * settings.UserFileTimeout);
                     }
-                    else if (userLabel.BackColor != Color.White && !readTimer.IsElapsed)
+                    else if (userLabel.BackColor != Color.White && !readTimer.Expired)
                     {
                         try
                         {
@@ -362,7 +361,7 @@ namespace PackStation
                         {
                         }
                     }
-                    else if (userLabel.BackColor != Color.White && readTimer.IsElapsed)
+                    else if (userLabel.BackColor != Color.White && readTimer.Expired)
                     {
                         CheckAndBackupFile();
                         // Two dialog results are handled. One only sets isAutoStart and jumps. The
@@ -423,7 +422,7 @@ namespace PackStation
                         currentOperation = (TAG_OPERATION)EmbeddedData.ReadInt32(2024);
                         hasPendingRead = EmbeddedData.ReadInt32(2028) != 0;
                         ConfigureReader(EmbeddedData.ReadInt32(2032) != 0);
-                        readTimer.Start((ulong)settings.ReadTimeout);
+                        readTimer.TimeOutMS = (ulong)settings.ReadTimeout;
                     }
                     else if (timeLabel.BackColor != Color.White)
                     {
@@ -433,13 +432,13 @@ namespace PackStation
                             timeLabel.BackColor = Color.LimeGreen;
                             // Long TIDs are shown from a stored index onward. Shorter ones are
                             // shown whole.
-                            if (firstReadTags.Tid.Length > EmbeddedData.ReadInt32(2036))
+                            if (firstReadTags.TagID.Length > EmbeddedData.ReadInt32(2036))
                             {
-                                timeLabel.Text = firstReadTags.Tid.Substring(EmbeddedData.ReadInt32(2040));
+                                timeLabel.Text = firstReadTags.TagID.Substring(EmbeddedData.ReadInt32(2040));
                             }
                             else
                             {
-                                timeLabel.Text = firstReadTags.Tid;
+                                timeLabel.Text = firstReadTags.TagID;
                             }
                             antennaLabel.BackColor = Color.LimeGreen;
                             // In auto-start mode the EPC entered in the dialog is shown, because
@@ -450,11 +449,11 @@ namespace PackStation
                             }
                             else
                             {
-                                antennaLabel.Text = firstReadTags.Epc;
+                                antennaLabel.Text = firstReadTags.TagEPC;
                             }
                             encodingSequence = (TAG_ENCODING_SEQUENCE)EmbeddedData.ReadInt32(2044);
                         }
-                        else if (readTimer.IsElapsed && readCycleCount < EmbeddedData.ReadInt32(2048))
+                        else if (readTimer.Expired && readCycleCount < EmbeddedData.ReadInt32(2048))
                         {
                             // Each retry stops the reader, pauses on the UI thread, and starts a
                             // fresh read with an empty tag list and a new ReadTimeout.
@@ -465,15 +464,15 @@ namespace PackStation
                             currentOperation = (TAG_OPERATION)EmbeddedData.ReadInt32(2060);
                             hasPendingRead = EmbeddedData.ReadInt32(2064) != 0;
                             ConfigureReader(EmbeddedData.ReadInt32(2068) != 0);
-                            readTimer.Start((ulong)settings.ReadTimeout);
+                            readTimer.TimeOutMS = (ulong)settings.ReadTimeout;
                         }
-                        else if (readTimer.IsElapsed && readCycleCount >= EmbeddedData.ReadInt32(2072))
+                        else if (readTimer.Expired && readCycleCount >= EmbeddedData.ReadInt32(2072))
                         {
                             StopReader();
                             CheckAndBackupFile();
                             // The failure text tells apart tags that were seen but not accepted
                             // from no tag seen at all.
-                            if (firstReadTags.HasTags)
+                            if (firstReadTags.Count() > 0)
                             {
                                 timeLabel.Text = ResourceStrings.GetString2(4464);
                                 timeLabel.BackColor = Color.Red;
@@ -521,14 +520,14 @@ namespace PackStation
                     // closed with neither handled result, moves on to it unless a handled result
                     // overrides it.
                     encodingSequence = (TAG_ENCODING_SEQUENCE)EmbeddedData.ReadInt32(2100);
-                    lastTagCount = firstReadTags.Count;
+                    lastTagCount = firstReadTags.Count();
                     int charIndex = EmbeddedData.ReadInt32(2104);
                     // These are taken before the auto-start branch below clears firstReadTags.
                     // Reading them after the clear would lose the TID and the user memory that the
                     // new image is built on.
-                    string tagTid = firstReadTags.Tid;
-                    string tagEpc = firstReadTags.Epc;
-                    string tagUserMemory = firstReadTags.UserMemory;
+                    string tagTid = firstReadTags.TagID;
+                    string tagEpc = firstReadTags.TagEPC;
+                    string tagUserMemory = firstReadTags.TagUserMemory;
                     if (isAutoStart)
                     {
                         tagEpc = userData;
@@ -580,11 +579,11 @@ namespace PackStation
                         // Fields are overlaid in this order, so where layout ranges overlap the
                         // later field wins. With WithoutSerialNumber the serial range keeps
                         // whatever the tag already held.
-                        buffer = CopyPadded(buffer, gtin, currentLabel.Gtin.Offset, currentLabel.Gtin.Length);
-                        buffer = CopyPadded(buffer, lotCode, currentLabel.Lot.Offset, currentLabel.Lot.Length);
+                        buffer = CopyPadded(buffer, gtin, currentLabel.WarehouseNumber.memoryPosition, currentLabel.WarehouseNumber.memoryLength);
+                        buffer = CopyPadded(buffer, lotCode, currentLabel.HandlingUnit.memoryPosition, currentLabel.HandlingUnit.memoryLength);
                         if (!settings.WithoutSerialNumber)
                         {
-                            buffer = CopyPadded(buffer, serialCode, currentLabel.Serial.Offset, currentLabel.Serial.Length);
+                            buffer = CopyPadded(buffer, serialCode, currentLabel.SalesOrderLine.memoryPosition, currentLabel.SalesOrderLine.memoryLength);
                         }
                         hexByte = string.Empty;
                         hexData = string.Empty;
@@ -599,32 +598,32 @@ namespace PackStation
                             }
                             hexData = string.Concat(hexData, hexByte);
                         }
-                        if (EmbeddedData.ReadInt32(2152) == firstReadTags.UserWordCount)
+                        if (EmbeddedData.ReadInt32(2152) == firstReadTags.TagUserMemoryWordSize)
                         {
                             // The hex image is cut to the tag's user-memory size only when
                             // UserWordCount equals a stored value. Otherwise the whole buffer is
                             // used.
-                            hexData = hexData.Substring(EmbeddedData.ReadInt32(2156), firstReadTags.UserWordCount * EmbeddedData.ReadInt32(2160));
+                            hexData = hexData.Substring(EmbeddedData.ReadInt32(2156), firstReadTags.TagUserMemoryWordSize * EmbeddedData.ReadInt32(2160));
                         }
                         // In auto-start mode the records carry the dialog EPC. Otherwise the list
                         // is cleared and rebuilt with the EPC that was read.
                         if (isAutoStart)
                         {
-                            firstReadTags.AddTagRecord(tagTid, userData, ExtractHexPairs(hexData), EmbeddedData.ReadInt32(2164));
-                            firstReadTags.AddTagRecord(tagTid, userData, ExtractHexPairs(hexData), EmbeddedData.ReadInt32(2168));
-                            firstReadTags.AddTagRecord(tagTid, userData, ExtractHexPairs(hexData), EmbeddedData.ReadInt32(2172));
+                            firstReadTags.Add(tagTid, userData, ExtractHexPairs(hexData), EmbeddedData.ReadInt32(2164));
+                            firstReadTags.Add(tagTid, userData, ExtractHexPairs(hexData), EmbeddedData.ReadInt32(2168));
+                            firstReadTags.Add(tagTid, userData, ExtractHexPairs(hexData), EmbeddedData.ReadInt32(2172));
                         }
                         else
                         {
                             firstReadTags.Clear();
-                            firstReadTags.AddTagRecord(tagTid, tagEpc, ExtractHexPairs(hexData), EmbeddedData.ReadInt32(2176));
-                            firstReadTags.AddTagRecord(tagTid, tagEpc, ExtractHexPairs(hexData), EmbeddedData.ReadInt32(2180));
-                            firstReadTags.AddTagRecord(tagTid, tagEpc, ExtractHexPairs(hexData), EmbeddedData.ReadInt32(2184));
+                            firstReadTags.Add(tagTid, tagEpc, ExtractHexPairs(hexData), EmbeddedData.ReadInt32(2176));
+                            firstReadTags.Add(tagTid, tagEpc, ExtractHexPairs(hexData), EmbeddedData.ReadInt32(2180));
+                            firstReadTags.Add(tagTid, tagEpc, ExtractHexPairs(hexData), EmbeddedData.ReadInt32(2184));
                         }
-                        firstReadTags.WriteData = hexData;
-                        if (EmbeddedData.ReadInt32(2188) == firstReadTags.UserWordCount)
+                        firstReadTags.TagUserMemoryHexMap = hexData;
+                        if (EmbeddedData.ReadInt32(2188) == firstReadTags.TagUserMemoryWordSize)
                         {
-                            firstReadTags.WriteData = firstReadTags.WriteData.Substring(EmbeddedData.ReadInt32(2192), firstReadTags.UserWordCount * EmbeddedData.ReadInt32(2196));
+                            firstReadTags.TagUserMemoryHexMap = firstReadTags.TagUserMemoryHexMap.Substring(EmbeddedData.ReadInt32(2192), firstReadTags.TagUserMemoryWordSize * EmbeddedData.ReadInt32(2196));
                         }
                     }
                     break;
@@ -645,8 +644,8 @@ namespace PackStation
                         isPrintPending = EmbeddedData.ReadInt32(2212) != 0;
                         isManualMode = EmbeddedData.ReadInt32(2216) != 0;
                         isWriteEnabled = EmbeddedData.ReadInt32(2220) != 0;
-                        WriteTagData(firstReadTags.TargetEpc, firstReadTags.WriteData, firstReadTags.Tid, EmbeddedData.ReadInt32(2224) != 0);
-                        readTimer.Start((ulong)settings.WriteTimeout);
+                        WriteTagData(firstReadTags.TagEPCHexString, firstReadTags.TagUserMemoryHexMap, firstReadTags.TagID, EmbeddedData.ReadInt32(2224) != 0);
+                        readTimer.TimeOutMS = (ulong)settings.WriteTimeout;
                     }
                     else if (serialNumberLabel.BackColor != Color.White)
                     {
@@ -659,7 +658,7 @@ namespace PackStation
                             gtinLabel.BackColor = Color.LimeGreen;
                             encodingSequence = (TAG_ENCODING_SEQUENCE)EmbeddedData.ReadInt32(2228);
                         }
-                        else if (readTimer.IsElapsed && pendingOperationCount < EmbeddedData.ReadInt32(2232))
+                        else if (readTimer.Expired && pendingOperationCount < EmbeddedData.ReadInt32(2232))
                         {
                             StopReader2();
                             Thread.Sleep(EmbeddedData.ReadInt32(2236));
@@ -668,15 +667,15 @@ namespace PackStation
                             // at the start of this step.
                             if (isManualMode)
                             {
-                                WriteTagData(firstReadTags.TargetEpc, firstReadTags.WriteData, firstReadTags.Tid, EmbeddedData.ReadInt32(2244) != 0);
+                                WriteTagData(firstReadTags.TagEPCHexString, firstReadTags.TagUserMemoryHexMap, firstReadTags.TagID, EmbeddedData.ReadInt32(2244) != 0);
                             }
                             else
                             {
-                                WriteTagData(firstReadTags.TargetEpc, firstReadTags.WriteData, firstReadTags.Tid, EmbeddedData.ReadInt32(2248) != 0);
+                                WriteTagData(firstReadTags.TagEPCHexString, firstReadTags.TagUserMemoryHexMap, firstReadTags.TagID, EmbeddedData.ReadInt32(2248) != 0);
                             }
-                            readTimer.Start((ulong)settings.WriteTimeout);
+                            readTimer.TimeOutMS = (ulong)settings.WriteTimeout;
                         }
-                        else if (readTimer.IsElapsed && pendingOperationCount >= EmbeddedData.ReadInt32(2252))
+                        else if (readTimer.Expired && pendingOperationCount >= EmbeddedData.ReadInt32(2252))
                         {
                             StopReader2();
                             CheckAndBackupFile();
@@ -687,7 +686,7 @@ namespace PackStation
                             gtinLabel.BackColor = Color.Red;
                             gtinLabel.Refresh();
                             ManualOperationsForm manualForm = new ManualOperationsForm();
-                            manualForm.Epc = firstReadTags.Epc;
+                            manualForm.Epc = firstReadTags.TagEPC;
                             manualForm.Gtin = gtin;
                             manualForm.Lot = lotCode;
                             manualForm.Serial = serialCode;
@@ -723,7 +722,7 @@ namespace PackStation
                         currentOperation = (TAG_OPERATION)EmbeddedData.ReadInt32(2284);
                         isReadEnabled = EmbeddedData.ReadInt32(2288) != 0;
                         ConfigureReader(EmbeddedData.ReadInt32(2292) != 0);
-                        readTimer.Start((ulong)settings.VerifyTimeout);
+                        readTimer.TimeOutMS = (ulong)settings.VerifyTimeout;
                     }
                     else if (totalLabel.BackColor != Color.White)
                     {
@@ -733,9 +732,9 @@ namespace PackStation
                             // All three must match. firstReadTags was rebuilt in the encode step
                             // from the TID, the EPC and the write data, so the read-back is
                             // compared with the intended content.
-                            if (firstReadTags.Tid == secondReadTags.Tid
-                                && firstReadTags.Epc == secondReadTags.Epc
-                                && firstReadTags.UserMemory == secondReadTags.UserMemory)
+                            if (firstReadTags.TagID == secondReadTags.TagID
+                                && firstReadTags.TagEPC == secondReadTags.TagEPC
+                                && firstReadTags.TagUserMemory == secondReadTags.TagUserMemory)
                             {
                                 totalLabel.Text = gtin;
                                 totalLabel.BackColor = Color.LimeGreen;
@@ -755,7 +754,7 @@ namespace PackStation
                                 currentOperation = (TAG_OPERATION)EmbeddedData.ReadInt32(2312);
                                 isReadEnabled = EmbeddedData.ReadInt32(2316) != 0;
                                 ConfigureReader(EmbeddedData.ReadInt32(2320) != 0);
-                                readTimer.Start((ulong)settings.VerifyTimeout);
+                                readTimer.TimeOutMS = (ulong)settings.VerifyTimeout;
                             }
                             else if (readCycleCount >= EmbeddedData.ReadInt32(2324))
                             {
@@ -767,7 +766,7 @@ namespace PackStation
                                 caseLabel.BackColor = Color.Red;
                                 caseLabel.Refresh();
                                 ManualOperationsForm manualForm = new ManualOperationsForm();
-                                manualForm.Epc = firstReadTags.Epc;
+                                manualForm.Epc = firstReadTags.TagEPC;
                                 manualForm.Gtin = gtin;
                                 manualForm.Lot = lotCode;
                                 manualForm.Serial = serialCode;
@@ -788,7 +787,7 @@ namespace PackStation
                                 }
                             }
                         }
-                        else if (readTimer.IsElapsed && readCycleCount < EmbeddedData.ReadInt32(2352))
+                        else if (readTimer.Expired && readCycleCount < EmbeddedData.ReadInt32(2352))
                         {
                             StopReader();
                             Thread.Sleep(EmbeddedData.ReadInt32(2356));
@@ -797,9 +796,9 @@ namespace PackStation
                             currentOperation = (TAG_OPERATION)EmbeddedData.ReadInt32(2364);
                             isReadEnabled = EmbeddedData.ReadInt32(2368) != 0;
                             ConfigureReader(EmbeddedData.ReadInt32(2372) != 0);
-                            readTimer.Start((ulong)settings.VerifyTimeout);
+                            readTimer.TimeOutMS = (ulong)settings.VerifyTimeout;
                         }
-                        else if (readTimer.IsElapsed && readCycleCount >= EmbeddedData.ReadInt32(2376))
+                        else if (readTimer.Expired && readCycleCount >= EmbeddedData.ReadInt32(2376))
                         {
                             StopReader();
                             CheckAndBackupFile();
@@ -810,7 +809,7 @@ namespace PackStation
                             caseLabel.BackColor = Color.Red;
                             caseLabel.Refresh();
                             ManualOperationsForm manualForm = new ManualOperationsForm();
-                            manualForm.Epc = firstReadTags.Epc;
+                            manualForm.Epc = firstReadTags.TagEPC;
                             manualForm.Gtin = gtin;
                             manualForm.Lot = lotCode;
                             manualForm.Serial = serialCode;
@@ -842,7 +841,7 @@ namespace PackStation
                     {
                         // The finish delay is the setting scaled by a stored factor. The step
                         // advances only after it elapses.
-                        readTimer.Start((ulong)(settings.FinishDelay * EmbeddedData.ReadInt32(2408)));
+                        readTimer.TimeOutMS = (ulong)(settings.FinishDelay * EmbeddedData.ReadInt32(2408));
                         dateLabel.Text = ResourceStrings.GetString2(4572);
                         dateLabel.BackColor = Color.LimeGreen;
                         try
@@ -884,13 +883,13 @@ namespace PackStation
                         }
                         // Starts the signal period. The block after the switch switches the
                         // outputs when it elapses.
-                        writeTimer.Start((ulong)settings.SignalDuration);
+                        writeTimer.TimeOutMS = (ulong)settings.SignalDuration;
                     }
                     else if (dateLabel.BackColor != Color.White)
                     {
                         // The outputs are set only after the finish delay, and then the cycle
                         // moves on.
-                        if (readTimer.IsElapsed)
+                        if (readTimer.Expired)
                         {
                             try
                             {
@@ -912,7 +911,7 @@ namespace PackStation
             // This runs on every call, whatever the step. The reader is checked for null before
             // IsConnected is read. writeTimer is restarted with a stored period each time it
             // elapses, so the outputs are set again at that interval.
-            if (writeTimer.IsElapsed && reader != null)
+            if (writeTimer.Expired && reader != null)
             {
                 if (reader.IsConnected)
                 {
@@ -920,7 +919,7 @@ namespace PackStation
                     {
                         reader.SetGpo((ushort)settings.GpoPort1, EmbeddedData.ReadInt32(2456) != 0);
                         reader.SetGpo((ushort)settings.GpoPort2, EmbeddedData.ReadInt32(2460) != 0);
-                        writeTimer.Start((ulong)EmbeddedData.ReadInt32(2464));
+                        writeTimer.TimeOutMS = (ulong)EmbeddedData.ReadInt32(2464);
                     }
                     catch (Exception ex)
                     {

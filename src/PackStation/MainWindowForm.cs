@@ -83,7 +83,7 @@ namespace PackStation
         private MilliSecondTimer writeTimer = new MilliSecondTimer();
         private ImpinjReader reader = new ImpinjReader();
 
-        private TAG_OPERATION currentOperation = TAG_OPERATION.TAGOP_READ_INFO;
+        private TAG_OPERATION currentOperation = TAG_OPERATION.Read;
 
         private MultiReadTagList firstReadTags = new MultiReadTagList();
         private MultiReadTagList secondReadTags = new MultiReadTagList();
@@ -130,10 +130,7 @@ namespace PackStation
             while (i < epc.Length)
             {
                 var hex = epc.Substring(i, 2);
-                if (hex.Equals("13"))
-                { 
-                    sb.Append((char)Convert.ToInt32(hex.Substring(2)));
-                }
+                sb.Append((char)Convert.ToInt32(hex, 16));
                 i += 2; //move along 1 byte in the EPC
             }
             return sb.ToString();
@@ -209,7 +206,7 @@ namespace PackStation
                     Properties.StringResources.BAD_LANEMAP_CAPTION);
                 return;
             }
-            if (String.Equals("", Properties.Settings.Default.ReaderAddress))
+            if (String.Equals("", Properties.Settings.Default.ReaderHostname))
             {
                 DialogResult res = MessageBox.Show(Properties.StringResources.RFID_READER_INIT_FAIL_MSG,
                     Properties.StringResources.BAD_LANEMAP_CAPTION);
@@ -225,7 +222,7 @@ namespace PackStation
 
             // Starting always selects the incrementing user-bank sequence, dropping any manual
             // entry made before.
-            encodingSequence = TAG_ENCODING_SEQUENCE.SEQ_USER_BANK_INCREMENT;
+            encodingSequence = TAG_ENCODING_SEQUENCE.Initialize;
             isBusy = false;
             isAutoStart = true;
         }
@@ -272,7 +269,7 @@ namespace PackStation
             dlg.Epc = "";
             dlg.Tid = "";
             dlg.Gtin = Properties.Settings.Default.Gtin;
-            dlg.LotCode = Properties.Settings.Default.LotCode;
+            dlg.Lot = Properties.Settings.Default.DefaultLot;
             DialogResult dlgRes = dlg.ShowDialog();
             // Yes switches back to automatic incrementing. OK takes the typed GTIN, lot, serial
             // and user data for manual encoding. Any other result leaves the previous sequence and
@@ -280,16 +277,16 @@ namespace PackStation
             if (dlgRes == DialogResult.Yes)
             {
                 isAutoStart = true;
-                encodingSequence = TAG_ENCODING_SEQUENCE.SEQ_USER_BANK_INCREMENT;
+                encodingSequence = TAG_ENCODING_SEQUENCE.Initialize;
             }
             else if (dlgRes == DialogResult.OK)
             {
                 isAutoStart = false;
-                userData = dlg.UserData;
+                userData = dlg.Epc;
                 gtin = dlg.Gtin;
-                lotCode = dlg.LotCode;
-                serialCode = dlg.SerialCode;
-                encodingSequence = TAG_ENCODING_SEQUENCE.SEQ_USER_BANK_MANUAL;
+                lotCode = dlg.Lot;
+                serialCode = dlg.Serial;
+                encodingSequence = TAG_ENCODING_SEQUENCE.ReadingTag;
             }
             isBusy = false;
         }

@@ -1,0 +1,103 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using Impinj.OctaneSdk;
+using PackStation;
+using Xunit;
+
+// The form's tests share one UI thread's worth of Windows Forms state.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace PackStation.Tests
+{
+    public class MainWindowFormTests : IDisposable
+    {
+        private readonly MainWindowForm form = new MainWindowForm();
+
+        public void Dispose()
+        {
+            form.Dispose();
+        }
+
+        private object Call(string method, params object[] args)
+        {
+            MethodInfo info = typeof(MainWindowForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
+            try
+            {
+                return info.Invoke(form, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        private T Field<T>(string name)
+        {
+            return (T)typeof(MainWindowForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        }
+
+        // Clicks the way a user's click does: through the control's Click event.
+        private void Click(string button)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(Field<Button>(button), new object[] { EventArgs.Empty });
+        }
+
+        [Fact]
+        public void StartRunsWithTheSettingsFilledAndStopBringsTheButtonsBack()
+        {
+            Properties.Settings.Default.ControlDevicePath = "COM1";
+            Properties.Settings.Default.AntennaLogicalPath = "1";
+            Properties.Settings.Default.ReaderHostname = "localhost";
+
+            Click("startButton");
+            Assert.Equal("Running", Field<Button>("startButton").Text);
+            Assert.False(Field<Button>("startButton").Enabled);
+            Assert.True(Field<Button>("stopButton").Enabled);
+            Assert.False(Field<Button>("clearButton").Enabled);
+            Assert.Equal(TAG_ENCODING_SEQUENCE.Initialize, Field<TAG_ENCODING_SEQUENCE>("encodingSequence"));
+
+            Click("stopButton");
+            Assert.Equal("Start", Field<Button>("startButton").Text);
+            Assert.True(Field<Button>("startButton").Enabled);
+            Assert.False(Field<Button>("stopButton").Enabled);
+            Assert.True(Field<Button>("clearButton").Enabled);
+        }
+
+        [Fact]
+        public void OnlyTheControlInputSetsThePackPresent()
+        {
+            ushort control = Properties.Settings.Default.ControlDI;
+            Call("HandleGpiChanged", new ImpinjReader(), new GpiEvent { PortNumber = (ushort)(control + 1), State = true });
+            Assert.False(Field<bool>("isTagPresent"));
+            Call("HandleGpiChanged", new ImpinjReader(), new GpiEvent { PortNumber = control, State = true });
+            Assert.True(Field<bool>("isTagPresent"));
+        }
+
+        [Fact]
+        public void ByteToHexGivesTheHighNibbleFirst()
+        {
+            Assert.Equal("A7", Call("ByteToHex", (byte)0xA7));
+            Assert.Equal("05", Call("ByteToHex", (byte)0x05));
+        }
+
+        [Fact]
+        public void CopyPaddedFillsItsRangeAndNothingElse()
+        {
+            char[] buffer = "xxxxxxx".ToCharArray();
+            Call("CopyPadded", buffer, "AB", 1, 4);
+            Assert.Equal("xAB\0\0xx", new string(buffer));
+            Call("CopyPadded", buffer, "CDEFG", 0, 3);
+            Assert.Equal("CDE\0\0xx", new string(buffer));
+        }
+
+        [Fact]
+        public void ExtractHexPairsTurnsEachPairIntoItsCharacter()
+        {
+            Assert.Equal("AB\u0013z", Call("ExtractHexPairs", "4142137A"));
+            Assert.Equal("", Call("ExtractHexPairs", ""));
+            Assert.Throws<ArgumentOutOfRangeException>(() => Call("ExtractHexPairs", "414"));
+        }
+    }
+}
