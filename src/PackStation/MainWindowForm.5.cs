@@ -125,7 +125,7 @@ namespace PackStation
 				DialogResult dialogResult = SingletonHolder073.Call(SingletonHolder0172.Call(ResourceStrings.GetString2(3338), SingletonHolder099.Invoke(ex)), ResourceStrings.GetString2(3389));
 				OnStopClick(null, null);
 			}
-			if (SingletonHolder150.Equals(this.backupPath, string.Empty))
+			if (!SingletonHolder150.Equals(this.backupPath, string.Empty))
 			{
 				string text = SingletonHolder1222.Call(SingletonHolder134.Invoke(SettingsStore.Call()), ResourceStrings.GetString2(3463), DirectoryNameProvider.Call(this.backupPath));
 				try
