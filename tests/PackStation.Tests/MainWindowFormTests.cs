@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Impinj.OctaneSdk;
@@ -73,6 +74,21 @@ namespace PackStation.Tests
             Assert.False(Field<bool>("isTagPresent"));
             Call("HandleGpiChanged", new ImpinjReader(), new GpiEvent { PortNumber = control, State = true });
             Assert.True(Field<bool>("isTagPresent"));
+        }
+
+        [Fact]
+        public void AFailedStepArchivesTheDataFileOnce()
+        {
+            string source = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string archive = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            File.WriteAllText(source, "gtin;lot");
+            Properties.Settings.Default.DataFolder = archive;
+            Properties.Settings.Default.SignalDuration = 0;
+            typeof(MainWindowForm).GetField("backupPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, source);
+
+            Call("CheckAndBackupFile");
+            Assert.Equal("gtin;lot", File.ReadAllText(Path.Combine(archive, Path.GetFileName(source))));
+            Assert.Equal(string.Empty, Field<string>("backupPath"));
         }
 
         [Fact]
