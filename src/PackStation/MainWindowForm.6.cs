@@ -176,6 +176,10 @@ namespace PackStation
                         MessageBox.Show(string.Concat(ResourceStrings.GetString2(4139), ex.Message), ResourceStrings.GetString2(4160));
                         OnStopClick(null, null);
                     }
+                    finally
+                    {
+                        ping.Dispose();
+                    }
                     break;
                 }
                 case 2:
@@ -185,7 +189,14 @@ namespace PackStation
                     // The sequence is advanced before Connect, so a failed connection does not
                     // retry this step on the next call.
                     encodingSequence = (TAG_ENCODING_SEQUENCE)EmbeddedData.ReadInt32(1888);
-                    reader.Connect(settings.ReaderHostname);
+                    // A refused connection throws. It is handled below as not connected.
+                    try
+                    {
+                        reader.Connect(settings.ReaderHostname);
+                    }
+                    catch
+                    {
+                    }
                     if (!reader.IsConnected)
                     {
                         MessageBox.Show(ResourceStrings.GetString2(4238), ResourceStrings.GetString2(4313));
@@ -389,6 +400,7 @@ namespace PackStation
                             serialCode = manualForm.Serial;
                             encodingSequence = (TAG_ENCODING_SEQUENCE)EmbeddedData.ReadInt32(2016);
                         }
+                        manualForm.Dispose();
                     }
                     break;
                 }
@@ -510,16 +522,13 @@ namespace PackStation
                                 serialCode = manualForm.Serial;
                                 encodingSequence = (TAG_ENCODING_SEQUENCE)EmbeddedData.ReadInt32(2096);
                             }
+                            manualForm.Dispose();
                         }
                     }
                     break;
                 }
                 case 9:
                 {
-                    // The next step is set first. Every path below, including a manual dialog
-                    // closed with neither handled result, moves on to it unless a handled result
-                    // overrides it.
-                    encodingSequence = (TAG_ENCODING_SEQUENCE)EmbeddedData.ReadInt32(2100);
                     lastTagCount = firstReadTags.Count();
                     int charIndex = EmbeddedData.ReadInt32(2104);
                     // These are taken before the auto-start branch below clears firstReadTags.
@@ -535,7 +544,8 @@ namespace PackStation
                     }
                     string hexByte, hexData;
                     // The EPC must appear in the list loaded at start-up. An entry with stray
-                    // spaces in the file will not match.
+                    // spaces in the file will not match. A manual dialog closed with neither
+                    // handled result keeps this step, as the other dialogs do, so it shows again.
                     if (!tagEpcs.Contains(tagEpc))
                     {
                         CheckAndBackupFile();
@@ -559,9 +569,11 @@ namespace PackStation
                             serialCode = manualForm.Serial;
                             encodingSequence = (TAG_ENCODING_SEQUENCE)EmbeddedData.ReadInt32(2128);
                         }
+                        manualForm.Dispose();
                     }
                     else
                     {
+                        encodingSequence = (TAG_ENCODING_SEQUENCE)EmbeddedData.ReadInt32(2100);
                         // The image starts from the tag's current user memory, so bytes outside
                         // the GTIN, lot and serial ranges are written back as they were. Positions
                         // past what was read get a stored pad character.
@@ -705,6 +717,7 @@ namespace PackStation
                                 serialCode = manualForm.Serial;
                                 encodingSequence = (TAG_ENCODING_SEQUENCE)EmbeddedData.ReadInt32(2276);
                             }
+                            manualForm.Dispose();
                         }
                     }
                     break;
@@ -785,6 +798,7 @@ namespace PackStation
                                     serialCode = manualForm.Serial;
                                     encodingSequence = (TAG_ENCODING_SEQUENCE)EmbeddedData.ReadInt32(2348);
                                 }
+                                manualForm.Dispose();
                             }
                         }
                         else if (readTimer.Expired && readCycleCount < EmbeddedData.ReadInt32(2352))
@@ -828,6 +842,7 @@ namespace PackStation
                                 serialCode = manualForm.Serial;
                                 encodingSequence = (TAG_ENCODING_SEQUENCE)EmbeddedData.ReadInt32(2400);
                             }
+                            manualForm.Dispose();
                         }
                     }
                     break;

@@ -174,7 +174,9 @@ namespace PackStation
             TAG_ENCODING_SEQUENCE tesNew = encodingSequence;
             // isBusy is true only while the modal dialog is open.
             isBusy = true;
-            DialogResult dlgRes = new SettingsForm().ShowDialog();
+            SettingsForm settingsForm = new SettingsForm();
+            DialogResult dlgRes = settingsForm.ShowDialog();
+            settingsForm.Dispose();
             isBusy = false;
             encodingSequence = tesNew;
         }
@@ -184,7 +186,9 @@ namespace PackStation
             // Same save and restore of encodingSequence as the settings dialog.
             TAG_ENCODING_SEQUENCE tesNew = encodingSequence;
             isBusy = true;
-            new AboutForm().ShowDialog();
+            AboutForm aboutForm = new AboutForm();
+            aboutForm.ShowDialog();
+            aboutForm.Dispose();
             isBusy = false;
             encodingSequence = tesNew;
         }
@@ -288,6 +292,7 @@ namespace PackStation
                 serialCode = dlg.Serial;
                 encodingSequence = TAG_ENCODING_SEQUENCE.ReadingTag;
             }
+            dlg.Dispose();
             isBusy = false;
         }
 

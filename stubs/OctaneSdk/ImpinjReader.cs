@@ -1,6 +1,7 @@
-// Stand-in for the RFID reader device and its SDK. Connect only marks the reader connected and
-// Disconnect clears it; settings, sequences and outputs are kept as given. No reader answers it,
-// so it reports no tags and no tag operations.
+// Stand-in for the RFID reader device and its SDK. Connect refuses an empty address and
+// otherwise only marks the reader connected; Disconnect clears it; settings, sequences and
+// outputs are kept as given. No reader answers it, so it reports no tags and no tag operations.
+using System;
 using System.Collections.Generic;
 
 namespace Impinj.OctaneSdk
@@ -25,6 +26,10 @@ namespace Impinj.OctaneSdk
 
         public void Connect(string address)
         {
+            if (string.IsNullOrEmpty(address))
+            {
+                throw new ArgumentException("No reader address is given.", "address");
+            }
             IsConnected = true;
         }
 

@@ -45,14 +45,18 @@ namespace PackStation.Tests
                 .Invoke(Field<Button>(button), new object[] { EventArgs.Empty });
         }
 
-        [Fact]
-        public void StartRunsWithTheSettingsFilledAndStopBringsTheButtonsBack()
+        private void ClickStartWithTheSettingsFilled()
         {
             Properties.Settings.Default.ControlDevicePath = "COM1";
             Properties.Settings.Default.AntennaLogicalPath = "1";
             Properties.Settings.Default.ReaderHostname = "localhost";
-
             Click("startButton");
+        }
+
+        [Fact]
+        public void StartRunsWithTheSettingsFilledAndStopBringsTheButtonsBack()
+        {
+            ClickStartWithTheSettingsFilled();
             Assert.Equal("Running", Field<Button>("startButton").Text);
             Assert.False(Field<Button>("startButton").Enabled);
             Assert.True(Field<Button>("stopButton").Enabled);
@@ -64,6 +68,41 @@ namespace PackStation.Tests
             Assert.True(Field<Button>("startButton").Enabled);
             Assert.False(Field<Button>("stopButton").Enabled);
             Assert.True(Field<Button>("clearButton").Enabled);
+        }
+
+        // Closes the next modal dialog with the given result, as the user's click does.
+        private static void Answer(DialogResult result)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    if (open.Modal)
+                    {
+                        timer.Dispose();
+                        open.DialogResult = result;
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void ARefusedConnectionIsShownAndStopsTheStation()
+        {
+            ClickStartWithTheSettingsFilled();
+            Properties.Settings.Default.ReaderHostname = "";
+            int connectStep = (int)typeof(MainWindowForm).Assembly.GetType("App.SharedInstances.EmbeddedData")
+                .GetMethod("ReadInt32", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { 1856 }) + 2;
+            typeof(MainWindowForm).GetField("encodingSequence", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(form, (TAG_ENCODING_SEQUENCE)connectStep);
+
+            Answer(DialogResult.OK);
+            Call("OnMainWindowLoad", null, EventArgs.Empty);
+            Assert.Equal("Start", Field<Button>("startButton").Text);
+            Assert.False(Field<ImpinjReader>("reader").IsConnected);
         }
 
         [Fact]
