@@ -116,6 +116,22 @@ namespace PackStation.Tests
         }
 
         [Fact]
+        public void ReportsAreTakenOnlyWhileNoOtherTagOperationRuns()
+        {
+            FieldInfo operation = typeof(MainWindowForm).GetField("currentOperation", BindingFlags.Instance | BindingFlags.NonPublic);
+            TagReport report = new TagReport();
+            report.Tags.Add(new Tag { Tid = TagData.FromHexString("4142"), Epc = TagData.FromHexString("") });
+
+            operation.SetValue(form, TAG_OPERATION.WriteEPC);
+            Call("OnTagsReported", new ImpinjReader(), report);
+            Assert.Equal(string.Empty, Field<string>("currentTid"));
+
+            operation.SetValue(form, TAG_OPERATION.Undefined);
+            Call("OnTagsReported", new ImpinjReader(), report);
+            Assert.Equal("AB", Field<string>("currentTid"));
+        }
+
+        [Fact]
         public void AFailedStepArchivesTheDataFileOnce()
         {
             string source = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
