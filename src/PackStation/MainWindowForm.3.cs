@@ -22,12 +22,12 @@ namespace PackStation
                 this.currentEpc = ResourceStrings.GetString2(2587);
                 this.currentTid = ResourceStrings.GetString2(2587);
                 this.currentUserData = ResourceStrings.GetString2(2587);
-                IEnumerator enumerator = SingletonHolder043.GetTagEnumerator(report);
+                IEnumerator enumerator = report.Results.GetEnumerator();
                 try
                 {
-                    while (SingletonHolder019.MoveNext(enumerator))
+                    while (enumerator.MoveNext())
                     {
-                        TagOpResult tagOpResult2 = (TagOpResult)SingletonHolder0642.GetCurrent(enumerator);
+                        TagOpResult tagOpResult2 = (TagOpResult)enumerator.Current;
                         if (tagOpResult2 is TagReadOpResult)
                         {
                             TagReadOpResult tagReadOpResult = tagOpResult2 as TagReadOpResult;
@@ -35,41 +35,41 @@ namespace PackStation
                             // so a failed read still leaves its TID here. The EPC is only replaced
                             // when the tag has one. Otherwise it keeps the value from the reset
                             // above or from an earlier result in this report.
-                            this.currentTid = this.ExtractHexPairs(TextConverter.ToText(SingletonHolder118.GetTid(tagReadOpResult.Tag)));
-                            if (SingletonHolder1242.HasEpc(tagReadOpResult.Tag))
+                            this.currentTid = this.ExtractHexPairs(tagReadOpResult.Tag.Tid.ToHexWords());
+                            if (tagReadOpResult.Tag.Epc != null)
                             {
-                                this.currentEpc = TextConverter.ToText(SharedInstanceHolder38.GetEpc(tagReadOpResult.Tag));
+                                this.currentEpc = tagReadOpResult.Tag.Epc.ToHexWords();
                             }
-                            SingletonHolder0452.WriteLine(ResourceStrings.GetString2(2821), TextConverter.ToText(SingletonHolder118.GetTid(tagReadOpResult.Tag)), TextConverter.ToText(SharedInstanceHolder38.GetEpc(tagReadOpResult.Tag)));
+                            Console.WriteLine(ResourceStrings.GetString2(2821), tagReadOpResult.Tag.Tid.ToHexWords(), tagReadOpResult.Tag.Epc.ToHexWords());
                             if (tagReadOpResult.Result == ReadResultStatus.Success)
                             {
                                 // User data is kept only for a successful read whose EPC matches
                                 // one pattern and whose OpId is the one paired with that pattern.
                                 // A match on only one of the two leaves currentUserData unchanged.
-                                if (MissionTagList.IsProductTag(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult.Tag))) && tagReadOpResult.OpId == EmbeddedData.ReadInt32(1468))
+                                if (MissionTagList.IsProductTag(tagReadOpResult.Tag.Epc.ToHexString()) && tagReadOpResult.OpId == EmbeddedData.ReadInt32(1468))
                                 {
-                                    this.currentUserData = this.ExtractHexPairs(TextConverter.ToText(tagReadOpResult.Data));
+                                    this.currentUserData = this.ExtractHexPairs(tagReadOpResult.Data.ToHexWords());
                                 }
-                                else if (MissionTagList.IsShippingTag(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult.Tag))) && tagReadOpResult.OpId == EmbeddedData.ReadInt32(1472))
+                                else if (MissionTagList.IsShippingTag(tagReadOpResult.Tag.Epc.ToHexString()) && tagReadOpResult.OpId == EmbeddedData.ReadInt32(1472))
                                 {
-                                    this.currentUserData = this.ExtractHexPairs(TextConverter.ToText(tagReadOpResult.Data));
+                                    this.currentUserData = this.ExtractHexPairs(tagReadOpResult.Data.ToHexWords());
                                 }
                             }
-                            if (SingletonHolder150.Equals(this.currentEpc, ResourceStrings.GetString2(2587)) && SingletonHolder150.Equals(this.currentTid, ResourceStrings.GetString2(2587)))
+                            if (string.Equals(this.currentEpc, ResourceStrings.GetString2(2587)) && string.Equals(this.currentTid, ResourceStrings.GetString2(2587)))
                             {
                                 if (!this.firstReadTags.Full())
                                 {
                                     // The antenna port is taken from the tag in this result.
-                                    this.firstReadTags.Add(this.currentTid, this.currentEpc, this.currentUserData, SingletonHolder0822.GetAntennaPort(tagReadOpResult.Tag));
-                                    if (MissionTagList.IsProductTag(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult.Tag))))
+                                    this.firstReadTags.Add(this.currentTid, this.currentEpc, this.currentUserData, tagReadOpResult.Tag.AntennaPortNumber);
+                                    if (MissionTagList.IsProductTag(tagReadOpResult.Tag.Epc.ToHexString()))
                                     {
                                         this.firstReadTags.TagUserMemoryWordSize = EmbeddedData.ReadInt32(1476);
-                                        SingletonHolder022.WriteLine(ResourceStrings.GetString2(2635), this.currentTid, this.currentEpc, this.currentUserData);
+                                        Console.WriteLine(ResourceStrings.GetString2(2635), this.currentTid, this.currentEpc, this.currentUserData);
                                     }
-                                    else if (MissionTagList.IsShippingTag(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult.Tag))))
+                                    else if (MissionTagList.IsShippingTag(tagReadOpResult.Tag.Epc.ToHexString()))
                                     {
                                         this.firstReadTags.TagUserMemoryWordSize = EmbeddedData.ReadInt32(1480);
-                                        SingletonHolder022.WriteLine(ResourceStrings.GetString2(2728), this.currentTid, this.currentEpc, this.currentUserData);
+                                        Console.WriteLine(ResourceStrings.GetString2(2728), this.currentTid, this.currentEpc, this.currentUserData);
                                     }
                                     // These are cleared after recording so that a later result in
                                     // the same report cannot add the same values again.
@@ -91,7 +91,7 @@ namespace PackStation
                     IDisposable disposable = enumerator as IDisposable;
                     if (disposable != null)
                     {
-                        SingletonHolder0062.Dispose(disposable);
+                        disposable.Dispose();
                     }
                 }
                 // Returning here stops the stored-value branches below from being tested against
@@ -100,12 +100,12 @@ namespace PackStation
             }
             if (EmbeddedData.ReadInt32(1484) == (int)this.currentOperation)
             {
-                IEnumerator enumerator = SingletonHolder043.GetTagEnumerator(report);
+                IEnumerator enumerator = report.Results.GetEnumerator();
                 try
                 {
-                    while (SingletonHolder019.MoveNext(enumerator))
+                    while (enumerator.MoveNext())
                     {
-                        TagOpResult tagOpResult4 = (TagOpResult)SingletonHolder0642.GetCurrent(enumerator);
+                        TagOpResult tagOpResult4 = (TagOpResult)enumerator.Current;
                         if (tagOpResult4 is TagWriteOpResult)
                         {
                             TagWriteOpResult tagWriteOpResult = tagOpResult4 as TagWriteOpResult;
@@ -118,11 +118,11 @@ namespace PackStation
                                 if (tagWriteOpResult.Result == WriteResultStatus.Success)
                                 {
                                     this.isLabelPrinted = (EmbeddedData.ReadInt32(1492) != 0);
-                                    SingletonHolder144.WriteLine(ResourceStrings.GetString2(2858));
+                                    Console.WriteLine(ResourceStrings.GetString2(2858));
                                 }
                                 else
                                 {
-                                    SingletonHolder144.WriteLine(ResourceStrings.GetString2(2905));
+                                    Console.WriteLine(ResourceStrings.GetString2(2905));
                                 }
                             }
                             else if (tagWriteOpResult.OpId == EmbeddedData.ReadInt32(1496))
@@ -130,11 +130,11 @@ namespace PackStation
                                 if (tagWriteOpResult.Result == WriteResultStatus.Success)
                                 {
                                     this.isPrintPending = (EmbeddedData.ReadInt32(1500) != 0);
-                                    SingletonHolder144.WriteLine(ResourceStrings.GetString2(2944));
+                                    Console.WriteLine(ResourceStrings.GetString2(2944));
                                 }
                                 else
                                 {
-                                    SingletonHolder144.WriteLine(ResourceStrings.GetString2(3007));
+                                    Console.WriteLine(ResourceStrings.GetString2(3007));
                                 }
                             }
                             // This runs after every write result, not once per report.
@@ -149,7 +149,7 @@ namespace PackStation
                                 // The flags are set before this call so that WriteTagData starts
                                 // from the new state. The next write takes its EPC, TID and user
                                 // data from firstReadTags.
-                                this.WriteTagData(SingletonHolder1482.GetEpc(this.firstReadTags), SingletonHolder040.GetTid(this.firstReadTags), SingletonHolder014.GetUser(this.firstReadTags), EmbeddedData.ReadInt32(1520) != 0);
+                                this.WriteTagData(this.firstReadTags.TagEPC, this.firstReadTags.TagID, this.firstReadTags.TagUserMemory, EmbeddedData.ReadInt32(1520) != 0);
                             }
                         }
                     }
@@ -159,19 +159,19 @@ namespace PackStation
                     IDisposable disposable = enumerator as IDisposable;
                     if (disposable != null)
                     {
-                        SingletonHolder0062.Dispose(disposable);
+                        disposable.Dispose();
                     }
                 }
                 return;
             }
             if (EmbeddedData.ReadInt32(1524) == (int)this.currentOperation)
             {
-                IEnumerator enumerator = SingletonHolder043.GetTagEnumerator(report);
+                IEnumerator enumerator = report.Results.GetEnumerator();
                 try
                 {
-                    while (SingletonHolder019.MoveNext(enumerator))
+                    while (enumerator.MoveNext())
                     {
-                        TagOpResult tagOpResult6 = (TagOpResult)SingletonHolder0642.GetCurrent(enumerator);
+                        TagOpResult tagOpResult6 = (TagOpResult)enumerator.Current;
                         if (tagOpResult6 is TagWriteOpResult)
                         {
                             TagWriteOpResult tagWriteOpResult2 = tagOpResult6 as TagWriteOpResult;
@@ -180,11 +180,11 @@ namespace PackStation
                                 if (tagWriteOpResult2.Result == WriteResultStatus.Success)
                                 {
                                     this.isLabelPrinted = (EmbeddedData.ReadInt32(1532) != 0);
-                                    SingletonHolder144.WriteLine(ResourceStrings.GetString2(2858));
+                                    Console.WriteLine(ResourceStrings.GetString2(2858));
                                 }
                                 else
                                 {
-                                    SingletonHolder144.WriteLine(ResourceStrings.GetString2(2905));
+                                    Console.WriteLine(ResourceStrings.GetString2(2905));
                                 }
                             }
                             else if (tagWriteOpResult2.OpId == EmbeddedData.ReadInt32(1536))
@@ -192,11 +192,11 @@ namespace PackStation
                                 if (tagWriteOpResult2.Result == WriteResultStatus.Success)
                                 {
                                     this.isPrintPending = (EmbeddedData.ReadInt32(1540) != 0);
-                                    SingletonHolder144.WriteLine(ResourceStrings.GetString2(2944));
+                                    Console.WriteLine(ResourceStrings.GetString2(2944));
                                 }
                                 else
                                 {
-                                    SingletonHolder144.WriteLine(ResourceStrings.GetString2(3007));
+                                    Console.WriteLine(ResourceStrings.GetString2(3007));
                                 }
                             }
                             // Both flags persist across reports, so either one may have been set
@@ -214,7 +214,7 @@ namespace PackStation
                     IDisposable disposable = enumerator as IDisposable;
                     if (disposable != null)
                     {
-                        SingletonHolder0062.Dispose(disposable);
+                        disposable.Dispose();
                     }
                 }
                 return;
@@ -226,59 +226,59 @@ namespace PackStation
                 this.currentEpc = ResourceStrings.GetString2(2587);
                 this.currentTid = ResourceStrings.GetString2(2587);
                 this.currentUserData = ResourceStrings.GetString2(2587);
-                IEnumerator enumerator = SingletonHolder043.GetTagEnumerator(report);
+                IEnumerator enumerator = report.Results.GetEnumerator();
                 try
                 {
-                    while (SingletonHolder019.MoveNext(enumerator))
+                    while (enumerator.MoveNext())
                     {
-                        TagOpResult tagOpResult8 = (TagOpResult)SingletonHolder0642.GetCurrent(enumerator);
+                        TagOpResult tagOpResult8 = (TagOpResult)enumerator.Current;
                         if (tagOpResult8 is TagReadOpResult)
                         {
                             TagReadOpResult tagReadOpResult2 = tagOpResult8 as TagReadOpResult;
-                            if (SingletonHolder1242.HasEpc(tagReadOpResult2.Tag))
+                            if (tagReadOpResult2.Tag.Epc != null)
                             {
-                                this.currentEpc = TextConverter.ToText(SharedInstanceHolder38.GetEpc(tagReadOpResult2.Tag));
+                                this.currentEpc = tagReadOpResult2.Tag.Epc.ToHexWords();
                             }
                             // The read status is logged for failed reads too, before the success
                             // check.
-                            SingletonHolder022.WriteLine(ResourceStrings.GetString2(3062), TextConverter.ToText(SingletonHolder118.GetTid(tagReadOpResult2.Tag)), TextConverter.ToText(SharedInstanceHolder38.GetEpc(tagReadOpResult2.Tag)), tagReadOpResult2.Result.ToString());
-                            this.currentTid = this.ExtractHexPairs(TextConverter.ToText(SingletonHolder118.GetTid(tagReadOpResult2.Tag)));
+                            Console.WriteLine(ResourceStrings.GetString2(3062), tagReadOpResult2.Tag.Tid.ToHexWords(), tagReadOpResult2.Tag.Epc.ToHexWords(), tagReadOpResult2.Result.ToString());
+                            this.currentTid = this.ExtractHexPairs(tagReadOpResult2.Tag.Tid.ToHexWords());
                             if (tagReadOpResult2.Result == ReadResultStatus.Success)
                             {
-                                if (MissionTagList.IsProductTag(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult2.Tag))) && tagReadOpResult2.OpId == EmbeddedData.ReadInt32(1552))
+                                if (MissionTagList.IsProductTag(tagReadOpResult2.Tag.Epc.ToHexString()) && tagReadOpResult2.OpId == EmbeddedData.ReadInt32(1552))
                                 {
-                                    this.currentUserData = this.ExtractHexPairs(TextConverter.ToText(tagReadOpResult2.Data));
+                                    this.currentUserData = this.ExtractHexPairs(tagReadOpResult2.Data.ToHexWords());
                                 }
-                                else if (MissionTagList.IsShippingTag(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult2.Tag))) && tagReadOpResult2.OpId == EmbeddedData.ReadInt32(1556))
+                                else if (MissionTagList.IsShippingTag(tagReadOpResult2.Tag.Epc.ToHexString()) && tagReadOpResult2.OpId == EmbeddedData.ReadInt32(1556))
                                 {
-                                    this.currentUserData = this.ExtractHexPairs(TextConverter.ToText(tagReadOpResult2.Data));
+                                    this.currentUserData = this.ExtractHexPairs(tagReadOpResult2.Data.ToHexWords());
                                 }
                             }
                             // These nested checks act as one AND. Unlike the first branch, this
                             // one also requires the user data to pass the same comparison before
                             // recording.
-                            if (SingletonHolder150.Equals(this.currentEpc, ResourceStrings.GetString2(2587)))
+                            if (string.Equals(this.currentEpc, ResourceStrings.GetString2(2587)))
                             {
-                                if (SingletonHolder150.Equals(this.currentTid, ResourceStrings.GetString2(2587)))
+                                if (string.Equals(this.currentTid, ResourceStrings.GetString2(2587)))
                                 {
-                                    if (SingletonHolder150.Equals(this.currentUserData, ResourceStrings.GetString2(2587)))
+                                    if (string.Equals(this.currentUserData, ResourceStrings.GetString2(2587)))
                                     {
                                         if (!this.secondReadTags.Full())
                                         {
                                             // Unlike the first read branch, the antenna value here
                                             // is a stored constant rather than the tag's own port.
                                             this.secondReadTags.Add(this.currentTid, this.currentEpc, this.currentUserData, EmbeddedData.ReadInt32(1560));
-                                            if (MissionTagList.IsProductTag(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult2.Tag))))
+                                            if (MissionTagList.IsProductTag(tagReadOpResult2.Tag.Epc.ToHexString()))
                                             {
                                                 // The state is set on firstReadTags even though the
                                                 // record was added to secondReadTags.
                                                 this.firstReadTags.TagUserMemoryWordSize = EmbeddedData.ReadInt32(1564);
-                                                SingletonHolder022.WriteLine(ResourceStrings.GetString2(3127), this.currentTid, this.currentEpc, this.currentUserData);
+                                                Console.WriteLine(ResourceStrings.GetString2(3127), this.currentTid, this.currentEpc, this.currentUserData);
                                             }
-                                            else if (MissionTagList.IsShippingTag(SharedInstanceHolder20.ToHexString(SharedInstanceHolder38.GetEpc(tagReadOpResult2.Tag))))
+                                            else if (MissionTagList.IsShippingTag(tagReadOpResult2.Tag.Epc.ToHexString()))
                                             {
                                                 this.firstReadTags.TagUserMemoryWordSize = EmbeddedData.ReadInt32(1568);
-                                                SingletonHolder022.WriteLine(ResourceStrings.GetString2(3224), this.currentTid, this.currentEpc, this.currentUserData);
+                                                Console.WriteLine(ResourceStrings.GetString2(3224), this.currentTid, this.currentEpc, this.currentUserData);
                                             }
                                             // isReadEnabled changes only after a record has been
                                             // added from this report.
@@ -298,7 +298,7 @@ namespace PackStation
                     IDisposable disposable = enumerator as IDisposable;
                     if (disposable != null)
                     {
-                        SingletonHolder0062.Dispose(disposable);
+                        disposable.Dispose();
                     }
                 }
             }

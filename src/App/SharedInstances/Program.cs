@@ -13,10 +13,10 @@ namespace App.SharedInstances
         private static void Main()
         {
             AppStartup.Initialize();
-            ComponentInitializer.Invoke();
+            Application.EnableVisualStyles();
             // The embedded integer is passed as a flag: any nonzero value is true.
-            SingletonHolder0892.Invoke(EmbeddedData.ReadInt32(4664) != 0);
-            SharedInstanceHolder36.Invoke(SingletonHolder023.Invoke());
+            Application.SetCompatibleTextRenderingDefault(EmbeddedData.ReadInt32(4664) != 0);
+            Application.Run(new MainWindowForm());
         }
     }
 }
