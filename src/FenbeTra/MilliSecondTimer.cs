@@ -21,7 +21,7 @@ namespace FenbeTra
       {
         this.startTime = System.DateTime.Now;
         this.timerExpiresAfter = (ulong)(startTime.Ticks / System.TimeSpan.TicksPerMillisecond)
-          + (value * (1));
+          + value;
         this.timerActive = true;
       }
 

@@ -107,7 +107,7 @@ namespace PackStation
             {
                 // The error is shown first because the stop handler runs only after the dialog is
                 // closed.
-                DialogResult result1 = MessageBox.Show("Generic .NET exception: " + ex.Message, "Error", MessageBoxButtons.OK);
+                MessageBox.Show("Generic .NET exception: " + ex.Message, "Error", MessageBoxButtons.OK);
                 OnStopClick(null, null);
             }
 
@@ -125,7 +125,7 @@ namespace PackStation
             }
             catch (Exception ex)
             {
-                DialogResult result2 = MessageBox.Show("Generic .NET exception: " + ex.Message, "Error", MessageBoxButtons.OK);
+                MessageBox.Show("Generic .NET exception: " + ex.Message, "Error", MessageBoxButtons.OK);
                 OnStopClick(null, null);
             }
         }

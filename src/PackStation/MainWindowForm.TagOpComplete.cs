@@ -27,10 +27,10 @@ namespace PackStation
                 {
                     while (enumerator.MoveNext())
                     {
-                        TagOpResult tagOpResult2 = (TagOpResult)enumerator.Current;
-                        if (tagOpResult2 is TagReadOpResult)
+                        TagOpResult tagOpResult = (TagOpResult)enumerator.Current;
+                        if (tagOpResult is TagReadOpResult)
                         {
-                            TagReadOpResult tagReadOpResult = tagOpResult2 as TagReadOpResult;
+                            TagReadOpResult tagReadOpResult = tagOpResult as TagReadOpResult;
                             // The TID is assigned for every read result, before the success check,
                             // so a failed read still leaves its TID here. The EPC is only replaced
                             // when the tag has one. Otherwise it keeps the value from the reset
@@ -105,10 +105,10 @@ namespace PackStation
                 {
                     while (enumerator.MoveNext())
                     {
-                        TagOpResult tagOpResult4 = (TagOpResult)enumerator.Current;
-                        if (tagOpResult4 is TagWriteOpResult)
+                        TagOpResult tagOpResult = (TagOpResult)enumerator.Current;
+                        if (tagOpResult is TagWriteOpResult)
                         {
-                            TagWriteOpResult tagWriteOpResult = tagOpResult4 as TagWriteOpResult;
+                            TagWriteOpResult tagWriteOpResult = tagOpResult as TagWriteOpResult;
                             // The two writes are told apart by OpId. Success sets only that
                             // write's flag. Failure only logs and leaves the flag as it was. A
                             // result with any other OpId sets nothing but still reaches the check
@@ -171,13 +171,13 @@ namespace PackStation
                 {
                     while (enumerator.MoveNext())
                     {
-                        TagOpResult tagOpResult6 = (TagOpResult)enumerator.Current;
-                        if (tagOpResult6 is TagWriteOpResult)
+                        TagOpResult tagOpResult = (TagOpResult)enumerator.Current;
+                        if (tagOpResult is TagWriteOpResult)
                         {
-                            TagWriteOpResult tagWriteOpResult2 = tagOpResult6 as TagWriteOpResult;
-                            if (tagWriteOpResult2.OpId == EmbeddedData.ReadInt32(1528))
+                            TagWriteOpResult tagWriteOpResult = tagOpResult as TagWriteOpResult;
+                            if (tagWriteOpResult.OpId == EmbeddedData.ReadInt32(1528))
                             {
-                                if (tagWriteOpResult2.Result == WriteResultStatus.Success)
+                                if (tagWriteOpResult.Result == WriteResultStatus.Success)
                                 {
                                     this.isLabelPrinted = (EmbeddedData.ReadInt32(1532) != 0);
                                     Console.WriteLine(ResourceStrings.GetString2(2858));
@@ -187,9 +187,9 @@ namespace PackStation
                                     Console.WriteLine(ResourceStrings.GetString2(2905));
                                 }
                             }
-                            else if (tagWriteOpResult2.OpId == EmbeddedData.ReadInt32(1536))
+                            else if (tagWriteOpResult.OpId == EmbeddedData.ReadInt32(1536))
                             {
-                                if (tagWriteOpResult2.Result == WriteResultStatus.Success)
+                                if (tagWriteOpResult.Result == WriteResultStatus.Success)
                                 {
                                     this.isPrintPending = (EmbeddedData.ReadInt32(1540) != 0);
                                     Console.WriteLine(ResourceStrings.GetString2(2944));
@@ -231,27 +231,27 @@ namespace PackStation
                 {
                     while (enumerator.MoveNext())
                     {
-                        TagOpResult tagOpResult8 = (TagOpResult)enumerator.Current;
-                        if (tagOpResult8 is TagReadOpResult)
+                        TagOpResult tagOpResult = (TagOpResult)enumerator.Current;
+                        if (tagOpResult is TagReadOpResult)
                         {
-                            TagReadOpResult tagReadOpResult2 = tagOpResult8 as TagReadOpResult;
-                            if (tagReadOpResult2.Tag.Epc != null)
+                            TagReadOpResult tagReadOpResult = tagOpResult as TagReadOpResult;
+                            if (tagReadOpResult.Tag.Epc != null)
                             {
-                                this.currentEpc = tagReadOpResult2.Tag.Epc.ToHexWords();
+                                this.currentEpc = tagReadOpResult.Tag.Epc.ToHexWords();
                             }
                             // The read status is logged for failed reads too, before the success
                             // check.
-                            Console.WriteLine(ResourceStrings.GetString2(3062), tagReadOpResult2.Tag.Tid.ToHexWords(), tagReadOpResult2.Tag.Epc.ToHexWords(), tagReadOpResult2.Result.ToString());
-                            this.currentTid = this.ExtractHexPairs(tagReadOpResult2.Tag.Tid.ToHexWords());
-                            if (tagReadOpResult2.Result == ReadResultStatus.Success)
+                            Console.WriteLine(ResourceStrings.GetString2(3062), tagReadOpResult.Tag.Tid.ToHexWords(), tagReadOpResult.Tag.Epc.ToHexWords(), tagReadOpResult.Result.ToString());
+                            this.currentTid = this.ExtractHexPairs(tagReadOpResult.Tag.Tid.ToHexWords());
+                            if (tagReadOpResult.Result == ReadResultStatus.Success)
                             {
-                                if (MissionTagList.IsProductTag(tagReadOpResult2.Tag.Epc.ToHexString()) && tagReadOpResult2.OpId == EmbeddedData.ReadInt32(1552))
+                                if (MissionTagList.IsProductTag(tagReadOpResult.Tag.Epc.ToHexString()) && tagReadOpResult.OpId == EmbeddedData.ReadInt32(1552))
                                 {
-                                    this.currentUserData = this.ExtractHexPairs(tagReadOpResult2.Data.ToHexWords());
+                                    this.currentUserData = this.ExtractHexPairs(tagReadOpResult.Data.ToHexWords());
                                 }
-                                else if (MissionTagList.IsShippingTag(tagReadOpResult2.Tag.Epc.ToHexString()) && tagReadOpResult2.OpId == EmbeddedData.ReadInt32(1556))
+                                else if (MissionTagList.IsShippingTag(tagReadOpResult.Tag.Epc.ToHexString()) && tagReadOpResult.OpId == EmbeddedData.ReadInt32(1556))
                                 {
-                                    this.currentUserData = this.ExtractHexPairs(tagReadOpResult2.Data.ToHexWords());
+                                    this.currentUserData = this.ExtractHexPairs(tagReadOpResult.Data.ToHexWords());
                                 }
                             }
                             // These nested checks act as one AND. Unlike the first branch, this
@@ -268,14 +268,14 @@ namespace PackStation
                                             // Unlike the first read branch, the antenna value here
                                             // is a stored constant rather than the tag's own port.
                                             this.secondReadTags.Add(this.currentTid, this.currentEpc, this.currentUserData, EmbeddedData.ReadInt32(1560));
-                                            if (MissionTagList.IsProductTag(tagReadOpResult2.Tag.Epc.ToHexString()))
+                                            if (MissionTagList.IsProductTag(tagReadOpResult.Tag.Epc.ToHexString()))
                                             {
                                                 // The state is set on firstReadTags even though the
                                                 // record was added to secondReadTags.
                                                 this.firstReadTags.TagUserMemoryWordSize = EmbeddedData.ReadInt32(1564);
                                                 Console.WriteLine(ResourceStrings.GetString2(3127), this.currentTid, this.currentEpc, this.currentUserData);
                                             }
-                                            else if (MissionTagList.IsShippingTag(tagReadOpResult2.Tag.Epc.ToHexString()))
+                                            else if (MissionTagList.IsShippingTag(tagReadOpResult.Tag.Epc.ToHexString()))
                                             {
                                                 this.firstReadTags.TagUserMemoryWordSize = EmbeddedData.ReadInt32(1568);
                                                 Console.WriteLine(ResourceStrings.GetString2(3224), this.currentTid, this.currentEpc, this.currentUserData);

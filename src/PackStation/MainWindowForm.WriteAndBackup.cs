@@ -10,10 +10,10 @@ namespace PackStation
 	public partial class MainWindowForm : Form
 	{
 		/// <summary>
-		/// Configures the reader, then queues one write to the tag whose EPC is targetEpc. Any
+		/// Configures the reader, then queues one write to the tag whose TID is targetTid. Any
 		/// failure is shown in a message box and then the stop handler runs.
 		/// </summary>
-		private void WriteTagData(string errorMessage, string tagRead, string targetEpc, bool isWriteReport)
+		private void WriteTagData(string epcData, string userMemoryData, string targetTid, bool writeEpc)
 		{
 			try
 			{
@@ -50,37 +50,37 @@ namespace PackStation
 				TagOpSequence tagOpSequence = new TagOpSequence();
 				tagOpSequence.TargetTag.MemoryBank = (MemoryBank)EmbeddedData.ReadInt32(1756);
 				tagOpSequence.TargetTag.BitPointer = (ushort)EmbeddedData.ReadInt32(1760);
-				tagOpSequence.TargetTag.Data = targetEpc;
-				// Messages at or under one length bound, or over another, are rebuilt from a
-				// resource prefix and a form taking a width and a fill character. Lengths between
-				// the bounds pass through unchanged.
-				if (errorMessage.Length <= EmbeddedData.ReadInt32(1764))
+				tagOpSequence.TargetTag.Data = targetTid;
+				// EPC data at or under one length bound, or over another, is rebuilt from a
+				// resource prefix and the data padded to a width with a fill character. Lengths
+				// between the bounds pass through unchanged.
+				if (epcData.Length <= EmbeddedData.ReadInt32(1764))
 				{
-					errorMessage = string.Concat(ResourceStrings.GetString2(3438), errorMessage.PadRight(EmbeddedData.ReadInt32(1768), (char)EmbeddedData.ReadInt32(1772)));
+					epcData = string.Concat(ResourceStrings.GetString2(3438), epcData.PadRight(EmbeddedData.ReadInt32(1768), (char)EmbeddedData.ReadInt32(1772)));
 				}
-				else if (errorMessage.Length > EmbeddedData.ReadInt32(1776))
+				else if (epcData.Length > EmbeddedData.ReadInt32(1776))
 				{
-					errorMessage = string.Concat(ResourceStrings.GetString2(3447), errorMessage.PadRight(EmbeddedData.ReadInt32(1780), (char)EmbeddedData.ReadInt32(1784)));
+					epcData = string.Concat(ResourceStrings.GetString2(3447), epcData.PadRight(EmbeddedData.ReadInt32(1780), (char)EmbeddedData.ReadInt32(1784)));
 				}
 				// The two branches build the same kind of write op. The only difference is the
-				// data: errorMessage when isWriteReport is set, otherwise tagRead.
-				if (isWriteReport)
+				// data: epcData when writeEpc is set, otherwise userMemoryData.
+				if (writeEpc)
 				{
 					TagWriteOp tagWriteOp = new TagWriteOp();
 					tagWriteOp.Id = (ushort)EmbeddedData.ReadInt32(1788);
 					tagWriteOp.MemoryBank = (MemoryBank)EmbeddedData.ReadInt32(1792);
-					tagWriteOp.Data = TagData.FromHexString(errorMessage);
+					tagWriteOp.Data = TagData.FromHexString(epcData);
 					tagWriteOp.WordPointer = (ushort)EmbeddedData.ReadInt32(1796);
 					tagOpSequence.Ops.Add(tagWriteOp);
 				}
 				else
 				{
-					TagWriteOp tagWriteOp2 = new TagWriteOp();
-					tagWriteOp2.Id = (ushort)EmbeddedData.ReadInt32(1800);
-					tagWriteOp2.MemoryBank = (MemoryBank)EmbeddedData.ReadInt32(1804);
-					tagWriteOp2.Data = TagData.FromHexString(tagRead);
-					tagWriteOp2.WordPointer = (ushort)EmbeddedData.ReadInt32(1808);
-					tagOpSequence.Ops.Add(tagWriteOp2);
+					TagWriteOp tagWriteOp = new TagWriteOp();
+					tagWriteOp.Id = (ushort)EmbeddedData.ReadInt32(1800);
+					tagWriteOp.MemoryBank = (MemoryBank)EmbeddedData.ReadInt32(1804);
+					tagWriteOp.Data = TagData.FromHexString(userMemoryData);
+					tagWriteOp.WordPointer = (ushort)EmbeddedData.ReadInt32(1808);
+					tagOpSequence.Ops.Add(tagWriteOp);
 				}
 				// The execution count is set before the sequence is handed to the reader.
 				tagOpSequence.ExecutionCount = (ushort)EmbeddedData.ReadInt32(1812);
@@ -89,7 +89,7 @@ namespace PackStation
 			}
 			catch (Exception ex)
 			{
-				DialogResult dialogResult = MessageBox.Show(string.Concat(ResourceStrings.GetString2(3338), ex.Message), ResourceStrings.GetString2(3389));
+				MessageBox.Show(string.Concat(ResourceStrings.GetString2(3338), ex.Message), ResourceStrings.GetString2(3389));
 				OnStopClick(null, null);
 			}
 		}
@@ -125,28 +125,28 @@ namespace PackStation
 			catch (Exception ex)
 			{
 				// A failure here is reported, but the backup step below still runs.
-				DialogResult dialogResult = MessageBox.Show(string.Concat(ResourceStrings.GetString2(3338), ex.Message), ResourceStrings.GetString2(3389));
+				MessageBox.Show(string.Concat(ResourceStrings.GetString2(3338), ex.Message), ResourceStrings.GetString2(3389));
 				OnStopClick(null, null);
 			}
 			if (!string.Equals(this.backupPath, string.Empty))
 			{
-				string text = Path.Combine(Properties.Settings.Default.DataFolder, ResourceStrings.GetString2(3463), Path.GetFileName(this.backupPath));
+				string archivePath = Path.Combine(Properties.Settings.Default.DataFolder, ResourceStrings.GetString2(3463), Path.GetFileName(this.backupPath));
 				try
 				{
-					File.Copy(this.backupPath, text);
+					File.Copy(this.backupPath, archivePath);
 				}
-				catch (Exception ex2)
+				catch (Exception ex)
 				{
 					// A failed copy is reported with the source, the target and the exception. It
 					// does not stop the reader.
-					DialogResult dialogResult2 = MessageBox.Show(string.Concat(new string[]
+					MessageBox.Show(string.Concat(new string[]
 					{
 						ResourceStrings.GetString2(3482),
 						this.backupPath,
 						ResourceStrings.GetString2(3529),
-						text,
+						archivePath,
 						ResourceStrings.GetString2(3542),
-						ex2.Message
+						ex.Message
 					}), ResourceStrings.GetString2(3547));
 				}
 				finally

@@ -171,26 +171,26 @@ namespace PackStation
         {
             // encodingSequence is put back to its value from before the dialog, so nothing that
             // runs while the dialog is open can leave it changed.
-            TAG_ENCODING_SEQUENCE tesNew = encodingSequence;
+            TAG_ENCODING_SEQUENCE savedSequence = encodingSequence;
             // isBusy is true only while the modal dialog is open.
             isBusy = true;
             SettingsForm settingsForm = new SettingsForm();
-            DialogResult dlgRes = settingsForm.ShowDialog();
+            settingsForm.ShowDialog();
             settingsForm.Dispose();
             isBusy = false;
-            encodingSequence = tesNew;
+            encodingSequence = savedSequence;
         }
 
         private void ShowAboutDialog(object sender, EventArgs e)
         {
             // Same save and restore of encodingSequence as the settings dialog.
-            TAG_ENCODING_SEQUENCE tesNew = encodingSequence;
+            TAG_ENCODING_SEQUENCE savedSequence = encodingSequence;
             isBusy = true;
             AboutForm aboutForm = new AboutForm();
             aboutForm.ShowDialog();
             aboutForm.Dispose();
             isBusy = false;
-            encodingSequence = tesNew;
+            encodingSequence = savedSequence;
         }
 
         private void OnStartClick(object sender, EventArgs e)
@@ -199,20 +199,20 @@ namespace PackStation
             // button state is left untouched then.
             if (String.Equals("", Properties.Settings.Default.ControlDevicePath))
             {
-                DialogResult result = MessageBox.Show(
+                MessageBox.Show(
                     Properties.StringResources.SERIAL_UNAVAILABLE_MSG,
                     Properties.StringResources.SERIAL_UNAVAILABLE_CAPTION);
                 return;
             }
             if (String.Equals("", Properties.Settings.Default.AntennaLogicalPath))
             {
-                DialogResult res = MessageBox.Show(Properties.StringResources.BAD_LANEMAP_MSG,
+                MessageBox.Show(Properties.StringResources.BAD_LANEMAP_MSG,
                     Properties.StringResources.BAD_LANEMAP_CAPTION);
                 return;
             }
             if (String.Equals("", Properties.Settings.Default.ReaderHostname))
             {
-                DialogResult res = MessageBox.Show(Properties.StringResources.RFID_READER_INIT_FAIL_MSG,
+                MessageBox.Show(Properties.StringResources.RFID_READER_INIT_FAIL_MSG,
                     Properties.StringResources.BAD_LANEMAP_CAPTION);
                 return;
             }
