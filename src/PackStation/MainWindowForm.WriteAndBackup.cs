@@ -43,7 +43,7 @@ namespace PackStation
 				settings.Antennas.GetAntenna((ushort)EmbeddedData.ReadInt32(1740)).TxPowerInDbm = Properties.Settings.Default.Antenna4TxPower;
 				settings.Antennas.GetAntenna((ushort)EmbeddedData.ReadInt32(1744)).RxSensitivityInDbm = Properties.Settings.Default.Antenna4RxSensitivity;
 				settings.Session = (ushort)EmbeddedData.ReadInt32(1748);
-				settings.ReaderMode = (Impinj.OctaneSdk.ReaderMode)EmbeddedData.ReadInt32(1752);
+				settings.ReaderMode = (ReaderMode)EmbeddedData.ReadInt32(1752);
 				// The settings go to the reader here, after every edit above. Later changes to
 				// settings are not passed on by this method.
 				this.reader.ApplySettings(settings);
